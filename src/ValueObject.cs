@@ -1,0 +1,130 @@
+using System.Reflection;
+
+namespace Priberex.DddInfrastructure.Core;
+
+/// <summary>
+/// Equality, hashing and text come from reflecting over all instance properties, public and
+/// non-public, of the runtime type.
+/// </summary>
+public abstract class ValueObject<T> : IEquatable<ValueObject<T>> where T : class
+{
+    /// <summary>
+    /// Static per closed generic type, so every subclass sharing the same T shares this cached
+    /// property list.
+    /// </summary>
+    static IEnumerable<PropertyInfo> instanceProperties = Enumerable.Empty<PropertyInfo>();
+
+    public bool Equals(ValueObject<T>? other)
+    {
+        if (other == null)
+        {
+            return false;
+        }
+
+        return EqualsInternal(other);
+    }
+
+    public override bool Equals(object? obj)
+    {
+        if (obj is not ValueObject<T> other)
+        {
+            return false;
+        }
+
+        return EqualsInternal(other);
+    }
+
+    public override int GetHashCode()
+    {
+        return GetHashCodeInternal();
+    }
+	
+    public override string ToString()
+    {
+        return ToStringInternal();
+    }
+
+    public static bool operator ==(ValueObject<T>? a, ValueObject<T>? b)
+    {
+        if (ReferenceEquals(a, b))
+            return true;
+
+        if (a is null || b is null)
+            return false;
+
+        return a.Equals(b);
+    }
+
+    public static bool operator !=(ValueObject<T>? a, ValueObject<T>? b)
+    {
+        return !(a == b);
+    }
+
+    /// <summary>
+    /// Override to exclude properties from comparison, hashing and ToString.
+    /// </summary>
+    protected virtual Func<PropertyInfo, bool> FilterComparisonProperties() => _ => true;
+
+    bool EqualsInternal(ValueObject<T> other)
+    {
+        IEnumerable<PropertyInfo> properties = FindInstanceProperties();
+
+        foreach (PropertyInfo property in properties)
+        {
+            object? left = property.GetMethod?.Invoke(this, null);
+            object? right = property.GetMethod?.Invoke(other, null);
+
+            // A null left value is skipped, so null on this side matches any value on the other;
+            // the check is one-way.
+            if (left is not null && !left.Equals(right))
+            {
+                return false;
+            }
+        }
+
+        return true;
+    }
+
+    int GetHashCodeInternal()
+    {
+        IEnumerable<PropertyInfo> properties = FindInstanceProperties();
+        // XOR of property hashes; null properties add nothing, and two equal values cancel each
+        // other out.
+        int hash = 0;
+
+        foreach (PropertyInfo property in properties)
+        {
+            object? value = property.GetMethod?.Invoke(this, null);
+
+            if (value is null)
+            {
+                continue;
+            }
+
+            hash ^= value.GetHashCode();
+        }
+
+        return hash;
+    }
+
+    /// <summary>
+    /// Property values joined by single spaces, in reflection order.
+    /// </summary>
+    string ToStringInternal() => String.Join(" ", FindInstanceProperties().Select(p => p.GetMethod?.Invoke(this, null)));
+
+    IEnumerable<PropertyInfo> FindInstanceProperties()
+    {
+        // Filled on first use from whichever instance's type comes first, then reused; an empty
+        // result is rebuilt on every call.
+        if (instanceProperties.Any() is false)
+        {
+            // The query stays lazy, so the filter and reflection run again on each enumeration.
+            instanceProperties = GetType()
+                .GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .AsEnumerable()
+                .Where(FilterComparisonProperties());
+        }
+
+        return instanceProperties;
+    }
+}
