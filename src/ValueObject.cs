@@ -8,12 +8,6 @@ namespace Priberex.DddInfrastructure.Core;
 /// </summary>
 public abstract class ValueObject<T> : IEquatable<ValueObject<T>> where T : class
 {
-    /// <summary>
-    /// Static per closed generic type, so every subclass sharing the same T shares this cached
-    /// property list.
-    /// </summary>
-    static IEnumerable<PropertyInfo> instanceProperties = Enumerable.Empty<PropertyInfo>();
-
     public bool Equals(ValueObject<T>? other)
     {
         if (other == null)
@@ -74,9 +68,8 @@ public abstract class ValueObject<T> : IEquatable<ValueObject<T>> where T : clas
             object? left = property.GetMethod?.Invoke(this, null);
             object? right = property.GetMethod?.Invoke(other, null);
 
-            // A null left value is skipped, so null on this side matches any value on the other;
-            // the check is one-way.
-            if (left is not null && !left.Equals(right))
+            // Symmetric: a null and a value are unequal, two nulls are equal.
+            if (!Equals(left, right))
             {
                 return false;
             }
@@ -114,17 +107,11 @@ public abstract class ValueObject<T> : IEquatable<ValueObject<T>> where T : clas
 
     IEnumerable<PropertyInfo> FindInstanceProperties()
     {
-        // Filled on first use from whichever instance's type comes first, then reused; an empty
-        // result is rebuilt on every call.
-        if (instanceProperties.Any() is false)
-        {
-            // The query stays lazy, so the filter and reflection run again on each enumeration.
-            instanceProperties = GetType()
-                .GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .AsEnumerable()
-                .Where(FilterComparisonProperties());
-        }
-
-        return instanceProperties;
+        // Taken from this instance's own type on each call, so subclasses sharing T do not share
+        // one list.
+        return GetType()
+            .GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+            .AsEnumerable()
+            .Where(FilterComparisonProperties());
     }
 }
