@@ -12,12 +12,12 @@ public static class ExpressionHelper
         ParameterExpression parameterExpression = Expression.Parameter(type, "x");
         Expression innerExpression = parameterExpression;
         // A dotted path walks nested members, e.g. "Address.City" gives x => x.Address.City.
-        string[] arr = propertyName.Split('.');
+        string[] memberNames = propertyName.Split('.');
 
-        for (int i = 0; i < arr.Length; i++)
+        for (int i = 0; i < memberNames.Length; i++)
         {
             // Throws when a segment names no property or field on the current type.
-            innerExpression = Expression.PropertyOrField(innerExpression, arr[i]);
+            innerExpression = Expression.PropertyOrField(innerExpression, memberNames[i]);
         }
 
         return Expression.Lambda(innerExpression, parameterExpression);
