@@ -111,7 +111,6 @@ public abstract class ValueObject<T> : IEquatable<ValueObject<T>> where T : clas
         // one list.
         return GetType()
             .GetProperties(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-            .AsEnumerable()
             .Where(FilterComparisonProperties());
     }
 }
